@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using DalviTra.ShapeBase;
 using DalviTraManager.Prepare;
 using System;
 using System.Windows;
@@ -9,9 +8,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using DalviTra.Mater.Service;
-using DalviTraManager.Edit;
-using DalviTraTools;
 using DalviTraModel.ModelBase;
 using DalviTraManager;
 using DalviTraModel.Param;
