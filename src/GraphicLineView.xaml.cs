@@ -34,7 +34,7 @@ namespace DalviTra
 
             // Only the view whose Shape id matches the message applies it. Type 0 sets the width.
             // Any other type sets the height, still read from ShapeWidth.
-            MessengerHelper.Register(this, PrepareEvents.length_width_change, (msg) =>
+            MessengerHelper.Register(this, PrepareEvents.SetGraphicLineLength, (msg) =>
             {
                 GraphicLineLengthInfo info = msg.data as GraphicLineLengthInfo;
                 if (info != null)

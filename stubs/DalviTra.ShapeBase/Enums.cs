@@ -90,7 +90,6 @@ namespace DalviTra
         RefreshGroupShape,
         reset_global_param,
         SetGraphicLineLength,
-        length_width_change,
         on_right_select_shape_group,
         quick_tool_show_operater_cell,
         MacroAttributeChange,
