@@ -21,6 +21,14 @@ namespace DalviTra
             "TriangleRightAngled", "LadderType", "Parallelogram", "Ellipse",
         };
 
+        /// <summary>
+        /// The view's place on the page, each bound to the ShapeStyle member so named.
+        /// </summary>
+        private static readonly Dictionary<DependencyProperty, string> PlaceBindings = new Dictionary<DependencyProperty, string>
+        {
+            { Canvas.LeftProperty, "X" }, { Canvas.TopProperty, "Y" }, { WidthProperty, "Width" }, { HeightProperty, "Height" },
+        };
+
         private readonly IShapeManager manager;
         private readonly Canvas page = new Canvas { Background = Brushes.White, ClipToBounds = true };
         private readonly Dictionary<Shape, FrameworkElement> views = new Dictionary<Shape, FrameworkElement>();
@@ -79,11 +87,7 @@ namespace DalviTra
             foreach (Shape shape in e.NewItems ?? new Shape[0])
             {
                 FrameworkElement view = shape.extensionStyle is GraphicExtStyle ? CreateGraphicView(shape) : CreateGeometryView(shape);
-                var bindings = new Dictionary<DependencyProperty, string>
-                {
-                    { Canvas.LeftProperty, "X" }, { Canvas.TopProperty, "Y" }, { WidthProperty, "Width" }, { HeightProperty, "Height" },
-                };
-                foreach (var binding in bindings)
+                foreach (var binding in PlaceBindings)
                 {
                     view.SetBinding(binding.Key, new Binding(binding.Value) { Source = shape.shapeStyle, Mode = BindingMode.TwoWay });
                 }
