@@ -138,6 +138,7 @@ namespace DalviTra
                 Data = Geometry.Parse(shape.shapeStyle.RenderPath),
                 Stroke = (Brush)new BrushConverter().ConvertFromString(shape.shapeStyle.BorderColor ?? "#FF000000"),
                 StrokeThickness = Math.Max(1, shape.shapeStyle.BorderThickness),
+                StrokeDashArray = shape.shapeStyle.BorderDashArray == null ? null : DoubleCollection.Parse(shape.shapeStyle.BorderDashArray),
             };
         }
     }

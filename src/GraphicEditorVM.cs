@@ -298,9 +298,8 @@ namespace DalviTra
         }
 
         /// <summary>
-        /// Reads TextBackgroundColor but writes TextFillColors, so the value read back can differ
-        /// from the value just set. Transparent black means the colours differ or nothing is
-        /// selected.
+        /// The line colour, kept in TextBackgroundColor. Transparent black means the colours differ
+        /// or nothing is selected.
         /// </summary>
         public string LineColor
         {
@@ -329,15 +328,7 @@ namespace DalviTra
             {//设置文字颜色
                 foreach (var e in SelectShapeVMManager.CurrentSelectShapeVMs)
                 {
-                    // Each shape gets its own one-entry collection, so shapes do not share a list.
-                    ObservableCollection<GradualColor> collectionTextFillColors = new ObservableCollection<GradualColor>();
-                    var GradualColor = new GradualColor
-                    {
-                        GradualChangeColor = value,
-                        GradualChangeColorAngle = 0,
-                    };
-                    collectionTextFillColors.Add(GradualColor);
-                    e.Shape.TextRange.TextFillColors = collectionTextFillColors;
+                    e.Shape.TextRange.TextBackgroundColor = value;
                 }
                 ShapesEditParams.PrepareEditorVM.AddAction(ActionType.shape);
                 RaisePropertyChanged("LineColor");

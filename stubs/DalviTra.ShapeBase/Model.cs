@@ -70,6 +70,7 @@ namespace DalviTraModel.ModelBase
         private double width;
         private double height;
         private int horizontalOrVertical;
+        private string lineDashArray;
         private double borderThickness;
         private bool isUseBorder = true;
 
@@ -113,7 +114,11 @@ namespace DalviTraModel.ModelBase
         }
         public string BorderColor { get; set; }
         public string BorderDashArray { get; set; }
-        public string LineDashArray { get; set; }
+        public string LineDashArray
+        {
+            get { return lineDashArray; }
+            set { Set(ref lineDashArray, value); }
+        }
         public string Background { get; set; }
         /// <summary>
         /// The outline as path data, in the shape's own coordinates; null or empty when it must be
@@ -142,13 +147,18 @@ namespace DalviTraModel.ModelBase
     public class TextRange : ObservableObject
     {
         private int fontSize;
+        private string textBackgroundColor;
 
         public int FontSize
         {
             get { return fontSize; }
             set { Set(ref fontSize, value); }
         }
-        public string TextBackgroundColor { get; set; }
+        public string TextBackgroundColor
+        {
+            get { return textBackgroundColor; }
+            set { Set(ref textBackgroundColor, value); }
+        }
         public ObservableCollection<DalviTra.GradualColor> TextFillColors { get; set; }
         public string BackgroundImage { get; set; }
         public string BackgroundStretch { get; set; }
