@@ -129,7 +129,7 @@ namespace DalviTra
         }
 
         /// <summary>
-        /// No manager here draws a shape made by ToGeometry: it shows as its path.
+        /// No manager here draws a shape made by ToGeometry: it shows as its path, with its border.
         /// </summary>
         private static FrameworkElement CreateGeometryView(Shape shape)
         {
@@ -137,7 +137,7 @@ namespace DalviTra
             {
                 Data = Geometry.Parse(shape.shapeStyle.RenderPath),
                 Stroke = (Brush)new BrushConverter().ConvertFromString(shape.shapeStyle.BorderColor ?? "#FF000000"),
-                StrokeThickness = Math.Max(1, shape.shapeStyle.BorderThickness),
+                StrokeThickness = shape.shapeStyle.BorderThickness,
                 StrokeDashArray = shape.shapeStyle.BorderDashArray == null ? null : DoubleCollection.Parse(shape.shapeStyle.BorderDashArray),
             };
         }

@@ -5,19 +5,14 @@ namespace DalviTra
 {
     /// <summary>
     /// The round speech bubble: the rectangle bubble's view, whose tail already runs to a circle
-    /// round the centre, with an ellipse for the body.
+    /// round the centre, with an ellipse where that has its rectangle body.
     /// </summary>
     public class GraphicCircleDialogView : GraphicRectDialogView
     {
         public GraphicCircleDialogView()
         {
-            // Above the tail, so that the tail's base lies hidden in the body, and below the text.
-            ((Grid)Content).Children.Insert(1, new Ellipse
-            {
-                Stroke = path_M.Stroke,
-                Fill = path_M.Fill,
-                StrokeThickness = path_M.StrokeThickness,
-            });
+            var grid = (Grid)Content;
+            grid.Children[grid.Children.IndexOf(body)] = new Ellipse { Stroke = body.Stroke, Fill = body.Fill };
         }
     }
 }

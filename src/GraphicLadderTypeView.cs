@@ -1,3 +1,5 @@
+using System.Windows.Media;
+
 namespace DalviTra
 {
     /// <summary>
@@ -5,5 +7,11 @@ namespace DalviTra
     /// </summary>
     public class GraphicLadderTypeView : GraphicParallelogramView
     {
+        public GraphicLadderTypeView()
+        {
+            // The default 160 by 100 shape's outline, as ToGeometry draws it: the top edge inset at
+            // both ends.
+            path_M.Data = Geometry.Parse("M16,0 L144,0 L160,100 L0,100 Z");
+        }
     }
 }

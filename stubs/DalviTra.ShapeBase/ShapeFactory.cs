@@ -39,6 +39,8 @@ namespace DalviTra
             };
             shape.TextRange.FontSize = isLine ? 2 : 16;
             shape.TextRange.TextBackgroundColor = "#FF000000";
+            shape.shapeStyle.BorderThickness = 1;
+            shape.shapeStyle.BorderColor = "#FF000000";
             if (type == GraphicExtType.Icon)
             {
                 shape.shapeStyle.RenderPath = iconType == GraphicIconType.Ellipse || iconType == GraphicIconType.Oval
