@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using DalviTraManager.Prepare;
 
 namespace DalviTra
@@ -30,6 +31,7 @@ namespace DalviTra
         };
 
         private readonly IShapeManager manager;
+        private readonly UserControl formatPanel;
         private readonly Canvas page = new Canvas { Background = Brushes.White, ClipToBounds = true };
         private readonly Dictionary<Shape, FrameworkElement> views = new Dictionary<Shape, FrameworkElement>();
 
@@ -45,7 +47,7 @@ namespace DalviTra
         {
             this.manager = manager;
             Title = "Graphic shapes";
-            Width = 1000;
+            Width = 1100;
             Height = 700;
             ShapesEditParams.PrepareEditorVM = new PrepareEditorVM(this, page);
             ShapesEditParams.PrepareEditorVM.Shapes.CollectionChanged += Shapes_CollectionChanged;
@@ -57,8 +59,9 @@ namespace DalviTra
                 button.Click += (sender, e) => AddShape(name);
                 buttons.Children.Add(button);
             }
-            UserControl formatPanel = ((IShapeAttribute)manager).CreateAttributeView("format");
+            formatPanel = ((IShapeAttribute)manager).CreateAttributeView("format");
             formatPanel.Width = 200;
+            formatPanel.Visibility = Visibility.Collapsed;
             DockPanel.SetDock(buttons, Dock.Left);
             DockPanel.SetDock(formatPanel, Dock.Right);
             var layout = new DockPanel();
@@ -71,9 +74,12 @@ namespace DalviTra
         private void AddShape(string name)
         {
             Shape shape = ((IShapeDropCreate)manager).CreateDefaultShape(new ShapeButton { shapeType = "Graphic " + name });
-            // The host puts a new shape where it is dropped; here each one goes below the last.
-            shape.shapeStyle.X = 150;
-            shape.shapeStyle.Y = 20 + 50 * (ShapesEditParams.PrepareEditorVM.Shapes.Count % 12);
+            // The host puts a new shape where it is dropped; here each one gets a cell of its own,
+            // four to a row, wide enough for a 160 wide shape or a line's 50 to the left, and tall
+            // enough for a 100 high bubble with its tail 50 below.
+            int cell = ShapesEditParams.PrepareEditorVM.Shapes.Count % 12;
+            shape.shapeStyle.X = 60 + 170 * (cell % 4);
+            shape.shapeStyle.Y = 20 + 170 * (cell / 4);
             ShapesEditParams.PrepareEditorVM.AddNewShape(shape);
         }
 
@@ -110,6 +116,16 @@ namespace DalviTra
             {
                 SelectShapeVMManager.SingleSelect(vm);
                 ((IShapeAttribute)manager).ShowAttribute();
+                bool isGraphicPage = EditorPage.ShownPage == EditorInstance<GraphicEditorVM>.Instance;
+                formatPanel.Visibility = isGraphicPage ? Visibility.Visible : Visibility.Collapsed;
+            };
+            // Drawing a shape's picture is the host's part: here it fills the view, stretched.
+            ((BaseVM)vm).PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "IfHasBackground")
+                {
+                    view.Background = new ImageBrush(new BitmapImage(new Uri(shape.TextRange.BackgroundImage))) { Stretch = Stretch.Fill };
+                }
             };
             view.MouseRightButtonUp += (sender, e) => ShowMenu(vm);
             return view;

@@ -17,11 +17,12 @@ namespace DalviTra
         public static List<IShapeBaseVM> CurrentSelectShapeVMs { get; } = new List<IShapeBaseVM>();
 
         /// <summary>
-        /// Selects this shape alone, tells the views with SelectShape and the shape's id, and
-        /// refreshes the registered editor pages.
+        /// Selects this shape alone, tells the views with SelectShape and the shape's id, brings
+        /// back the host's own page and refreshes the registered editor pages.
         /// </summary>
         public static void SingleSelect(IShapeBaseVM vm)
         {
+            EditorPage.ShownPage = null;
             CurrentSelectShapeVMs.Clear();
             CurrentSelectShapeVMs.Add(vm);
             MessengerHelper.Send(PrepareEvents.SelectShape, vm.Shape.id);

@@ -45,6 +45,11 @@ namespace DalviTra
         private static readonly List<EditorPage> pages = new List<EditorPage>();
 
         /// <summary>
+        /// The page last shown; null for the host's own page, which a new selection brings back.
+        /// </summary>
+        public static EditorPage ShownPage { get; internal set; }
+
+        /// <summary>
         /// Registers the page, so that it is refreshed whenever the selection changes.
         /// </summary>
         public void RegisterPage(EditorPage page)
@@ -68,6 +73,7 @@ namespace DalviTra
         /// </summary>
         public void Show()
         {
+            ShownPage = this;
             RaiseProperty();
         }
 
