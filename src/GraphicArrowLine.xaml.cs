@@ -534,14 +534,14 @@ namespace DalviTra
                 Thumb2location = this.Thumb2.TranslatePoint(new Point(0, 0), groupItemsControl);
             }
             // The +13 is half of the 26-pixel thumb: the -13 margin centres each thumb on its
-            // point, so its top-left corner is 13 off the real end. If the two ends share an X or
-            // a Y, no branch matches and ShapeX and ShapeY keep their old values.
-            if ((Thumb1location.X < Thumb2location.X) && (Thumb1location.Y > Thumb2location.Y))//第一个点左下方
+            // point, so its top-left corner is 13 off the real end. Ends that share an X or a Y
+            // fall into the branches that allow equal values.
+            if ((Thumb1location.X <= Thumb2location.X) && (Thumb1location.Y > Thumb2location.Y))//第一个点左下方
             {
                 this.ShapeX = Thumb1location.X + 13;
                 this.ShapeY = Thumb2location.Y + 13;
             }
-            else if ((Thumb1location.X < Thumb2location.X) && (Thumb1location.Y < Thumb2location.Y))//第一个点左上方
+            else if ((Thumb1location.X <= Thumb2location.X) && (Thumb1location.Y <= Thumb2location.Y))//第一个点左上方
             {
                 this.ShapeX = Thumb1location.X + 13;
                 this.ShapeY = Thumb1location.Y + 13;
@@ -551,7 +551,7 @@ namespace DalviTra
                 this.ShapeX = Thumb2location.X + 13;
                 this.ShapeY = Thumb1location.Y + 13;
             }
-            else if ((Thumb1location.X > Thumb2location.X) && (Thumb1location.Y > Thumb2location.Y))//第一个点右下方
+            else if ((Thumb1location.X > Thumb2location.X) && (Thumb1location.Y >= Thumb2location.Y))//第一个点右下方
             {
                 this.ShapeX = Thumb2location.X + 13;
                 this.ShapeY = Thumb2location.Y + 13;
@@ -667,10 +667,10 @@ namespace DalviTra
                     if (e.WidthChanged)
                     {
                         Canvas.SetTop(Thumb1, tempTopThumb1);
-                        Canvas.SetLeft(Thumb1, 0);
+                        Canvas.SetLeft(Thumb1, tempLeftThumb1 < tempLeftThumb2 ? 0 : e.NewSize.Width);
 
                         Canvas.SetTop(Thumb2, tempTopThumb2);
-                        Canvas.SetLeft(Thumb2, e.NewSize.Width);
+                        Canvas.SetLeft(Thumb2, tempLeftThumb1 < tempLeftThumb2 ? e.NewSize.Width : 0);
                     }
                     ShapeHeight = LineWidth;
                 }
@@ -678,10 +678,10 @@ namespace DalviTra
                 {
                     if (e.HeightChanged)
                     {
-                        Canvas.SetTop(Thumb1, 0);
+                        Canvas.SetTop(Thumb1, tempTopThumb1 < tempTopThumb2 ? 0 : e.NewSize.Height);
                         Canvas.SetLeft(Thumb1, tempLeftThumb1);
 
-                        Canvas.SetTop(Thumb2, e.NewSize.Height);
+                        Canvas.SetTop(Thumb2, tempTopThumb1 < tempTopThumb2 ? e.NewSize.Height : 0);
                         Canvas.SetLeft(Thumb2, tempLeftThumb2);
                     }
                     ShapeWidth = LineWidth;

@@ -146,16 +146,17 @@ namespace DalviTra
             { //获取文本字号大小
                 //尽量是文字
                 int lineWidth = 1;
+                bool seeded = false;
                 for (int i = 0; i < SelectShapeVMManager.CurrentSelectShapeVMs.Count; i++)
                 {
                     var vm = SelectShapeVMManager.CurrentSelectShapeVMs[i];
                     if (vm.Shape.TextRange != null)
                     {
-                        // The first shape's size seeds the comparison. If shape 0 has no
-                        // TextRange, the default of 1 stays as the reference.
-                        if (i == 0)
+                        // The first shape with a TextRange seeds the comparison.
+                        if (!seeded)
                         {
                             lineWidth = vm.Shape.TextRange.FontSize;
+                            seeded = true;
                         }
                         if (lineWidth != vm.Shape.TextRange.FontSize)
                         {
@@ -172,8 +173,8 @@ namespace DalviTra
                 {
                     foreach (var e in SelectShapeVMManager.CurrentSelectShapeVMs)
                     {
-                        // Assumes every selected shape has a TextRange; the getter checks for
-                        // null, this loop does not.
+                        // A shape without a TextRange has no size to set, as in the getter.
+                        if (e.Shape.TextRange == null) continue;
                         e.Shape.TextRange.FontSize = value;
                         // The shape grows to at least the font size and keeps its centre: width 10
                         // with size 20 moves X left by 5 and sets the width to 20. The difference
@@ -306,14 +307,16 @@ namespace DalviTra
             get
             { //获取文字颜色
                 string colorStr = "#00000000";
+                bool seeded = false;
                 for (int i = 0; i < SelectShapeVMManager.CurrentSelectShapeVMs.Count; i++)
                 {
                     var vm = SelectShapeVMManager.CurrentSelectShapeVMs[i];
                     if (vm.Shape.TextRange != null)
                     {
-                        if (i == 0)
+                        if (!seeded)
                         {
                             colorStr = vm.Shape.TextRange.TextBackgroundColor;
+                            seeded = true;
                         }
                         if (colorStr != vm.Shape.TextRange.TextBackgroundColor)
                         {
@@ -328,6 +331,7 @@ namespace DalviTra
             {//设置文字颜色
                 foreach (var e in SelectShapeVMManager.CurrentSelectShapeVMs)
                 {
+                    if (e.Shape.TextRange == null) continue;
                     e.Shape.TextRange.TextBackgroundColor = value;
                 }
                 ShapesEditParams.PrepareEditorVM.AddAction(ActionType.shape);

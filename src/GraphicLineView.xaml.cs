@@ -268,14 +268,14 @@ namespace DalviTra
                 LeftTopPoint = Thumb1.TranslatePoint(new Point(0, 0), item);
                 RightBottomPoint = Thumb2.TranslatePoint(new Point(0, 0), item);
             }
-            // The four branches cover thumbs that differ in both x and y. A horizontal or vertical
-            // line leaves ShapeX/Y unchanged here.
-            if (LeftTopPoint.X < RightBottomPoint.X && LeftTopPoint.Y > RightBottomPoint.Y)
+            // The frame starts at the smaller x and the smaller y of the two thumbs. Equal values,
+            // as on a horizontal or vertical line, fall into the branches that allow them.
+            if (LeftTopPoint.X <= RightBottomPoint.X && LeftTopPoint.Y > RightBottomPoint.Y)
             {
                 ShapeX = LeftTopPoint.X + 13;
                 ShapeY = RightBottomPoint.Y + 13;
             }
-            else if (LeftTopPoint.X < RightBottomPoint.X && LeftTopPoint.Y < RightBottomPoint.Y)
+            else if (LeftTopPoint.X <= RightBottomPoint.X && LeftTopPoint.Y <= RightBottomPoint.Y)
             {
                 ShapeX = LeftTopPoint.X + 13;
                 ShapeY = LeftTopPoint.Y + 13;
@@ -285,7 +285,7 @@ namespace DalviTra
                 ShapeX = RightBottomPoint.X + 13;
                 ShapeY = LeftTopPoint.Y + 13;
             }
-            else if (RightBottomPoint.X < LeftTopPoint.X && RightBottomPoint.Y < LeftTopPoint.Y)
+            else if (RightBottomPoint.X < LeftTopPoint.X && RightBottomPoint.Y <= LeftTopPoint.Y)
             {
                 ShapeX = RightBottomPoint.X + 13;
                 ShapeY = RightBottomPoint.Y + 13;

@@ -211,8 +211,8 @@ namespace DalviTra
         }
         private void ReplaceImage(IShapeBaseVM vm)
         {
-            // The file is compressed before it is stored. Note that the edit action is recorded
-            // even when compression fails.
+            // The file is compressed before it is stored. The edit action is recorded only when
+            // compression gives a file.
             string bgPicPath = FileManager.ImportFileByType(FileManager.LocalFileType.Picture, false);
 
             if (!string.IsNullOrEmpty(bgPicPath))
@@ -230,8 +230,8 @@ namespace DalviTra
                     vm.Shape.TextRange.BackgroundStretch = "拉伸";
 
                     (vm as BaseVM).RaisePropertyChanged("IfHasBackground");
+                    ShapesEditParams.PrepareEditorVM.AddAction(ActionType.ChangeShapeAttribute, "Style,BackGroundImage");
                 }
-                ShapesEditParams.PrepareEditorVM.AddAction(ActionType.ChangeShapeAttribute, "Style,BackGroundImage");
             }
         }
 
